@@ -40,7 +40,7 @@ public class BossLimbHitbox : MonoBehaviour
 			}
 			else
 			{
-				Debug.Log("Friendly bullet " + this.GetComponent<Collider>().name + " does not have component PlayerBullet");
+				Debug.Log("Friendly bullet " + p_collider.name + " does not have component PlayerBullet");
 			}
 		}
 	}

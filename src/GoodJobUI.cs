@@ -197,7 +197,14 @@ public class GoodJobUI : MonoBehaviour
         int previousBestScore = PrefManager.getZoneScore(GameManager.selectedPlanet, GameManager.selectedZone, GameManager.selectedHardness);
 
         best.gameObject.SetActive(Score.Instance.score > previousBestScore);
-        
+
+        // Results are kept: the better score and stars, then the next zone opens.
+        if (Score.Instance.score > previousBestScore)
+        {
+            PrefManager.setZoneScore(Score.Instance.score, GameManager.selectedPlanet, GameManager.selectedZone, GameManager.selectedHardness);
+        }
+        PrefManager.setZoneStars(Mathf.Max(PrefManager.getZoneStars(GameManager.selectedPlanet, GameManager.selectedZone, GameManager.selectedHardness), GameManager.Instance.collectedStars), GameManager.selectedPlanet, GameManager.selectedZone, GameManager.selectedHardness);
+        GameManager.Instance.unlockNextZone();
     }
 
     public void hide()

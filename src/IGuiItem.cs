@@ -1,0 +1,6 @@
+/// <summary>
+/// Editor tooling: an item the reflection inspector can draw.
+/// </summary>
+public interface IGuiItem
+{
+}

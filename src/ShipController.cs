@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// The player's ship.
+/// </summary>
+public class ShipController : MonoBehaviour
+{
+	public Shield Shield;
+}
