@@ -83,6 +83,8 @@ public static class Program
             if (!Visible(go)) { continue; }
             UILabel label = go.GetComponent<UILabel>();
             MenuButton button = go.GetComponent<MenuButton>();
+            LevelStar star = go.GetComponent<LevelStar>();
+            if (star != null) { Console.WriteLine("  star " + go.name + (star.lit.activeSelf ? " lit" : " unlit")); }
             if (button != null)
             {
                 BoxCollider2D box = go.GetComponent<BoxCollider2D>();

@@ -100,7 +100,7 @@ public static class Scenes
         script.googlshare = "https://store.example/app";
         script.minipage = "https://games.example/app";
         script.newsletterURl = "https://games.example/newsletter";
-        plugin.AddComponent<MyEventHandler>();
+        Obj("PluginEvents", null).AddComponent<MyEventHandler>();
         plugin.AddComponent<AppOfTheDayU5>();
         plugin.AddComponent<mmusia>();
         plugin.AddComponent<CloudManager>();

@@ -8,6 +8,11 @@ namespace UnityEngine
 {
     public static class Time
     {
+        static Time()
+        {
+            Reset();
+        }
+
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
