@@ -304,7 +304,8 @@ public class WorldSelectUI : MenuStage {
         PrefManager.refreshPlanetsData();
 
         // For each difficulty, walks planets 1 to 4. Once a planet's highest zone reaches 9 and
-        // the test on the following planet fails, unlockNextZone is called for it. The break
+        // the test on the following planet fails, unlockNextZone is called for it; the last planet
+        // has no following planet. The break
         // limits this to one planet per difficulty.
         bool strict = true;
         if ( strict ) {
@@ -320,7 +321,7 @@ public class WorldSelectUI : MenuStage {
                         if( higherZone>=9 ){ 
                             index++;
                             bool planetUnlocked=PrefManager.isPlanetUnlocked(index+1);
-                            if (index <= 5 && !(planetUnlocked && PrefManager.getZoneStars(i+1,0,hardness)>=0)) {
+                            if (index < GameManager.MAX_WORLD && !(planetUnlocked && PrefManager.getZoneStars(i+1,0,hardness)>=0)) {
                                 GameManager.selectedZone = higherZone;
                                 // These globals are overwritten here. selectedPlanet is set again
                                 // by the loop below, but zone and hardness keep these values.

@@ -14,13 +14,14 @@ namespace Utils2
 
         public static void reset()
         {
-            timeStart = Time.time - timeStart;
+            timeStart = Time.time;
+            timeInPause = 0f;
             paused = false;
         }
 
         public static float getTime()
         {
-            if (paused) { return timeStartPause; }
+            if (paused) { return timeStartPause - timeInPause - timeStart; }
             // Example: started at 10 with 3 s paused, so at Time.time 20 it returns 7.
             return (Time.time - timeInPause - timeStart);
         }
