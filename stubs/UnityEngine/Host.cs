@@ -72,7 +72,7 @@ namespace StandIn
         public static void Drag(Vector3 from, Vector3 to)
         {
             Input.mousePosition = from;
-            Input.mouseDown = Input.mouseHeld = true;
+            Input.mouseDown = true;
             Step();
             for (int i = 1; i <= 4; i++)
             {
@@ -80,7 +80,6 @@ namespace StandIn
                 Step();
             }
             Input.mouseUp = true;
-            Input.mouseHeld = false;
             Step();
         }
 

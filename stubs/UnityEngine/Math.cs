@@ -34,7 +34,6 @@ namespace UnityEngine
 
         public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
         public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
-        public static Vector3 up { get { return new Vector3(0f, 1f, 0f); } }
         public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
 
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
@@ -108,7 +107,6 @@ namespace UnityEngine
         }
 
         public Vector3 center { get { return this._center; } set { this._center = value; } }
-        public Vector3 size { get { return this._size; } }
         public Vector3 min { get { return this._center - this._size * 0.5f; } }
         public Vector3 max { get { return this._center + this._size * 0.5f; } }
     }
@@ -178,7 +176,6 @@ namespace UnityEngine
         public static void InitState(int seed) { _random = new System.Random(seed); }
         public static int Range(int minInclusive, int maxExclusive) { return maxExclusive <= minInclusive ? minInclusive : _random.Next(minInclusive, maxExclusive); }
         public static float Range(float minInclusive, float maxInclusive) { return minInclusive + (float)_random.NextDouble() * (maxInclusive - minInclusive); }
-        public static float value { get { return (float)_random.NextDouble(); } }
 
         public static Vector3 onUnitSphere
         {

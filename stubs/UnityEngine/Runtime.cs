@@ -44,14 +44,13 @@ namespace UnityEngine
     public static class Input
     {
         internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
-        internal static bool mouseDown, mouseUp, mouseHeld;
+        internal static bool mouseDown, mouseUp;
 
         public static Vector3 mousePosition { get; internal set; }
 
         public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
         public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
-        public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
 
         internal static void EndFrame()
         {
@@ -62,7 +61,6 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get { return 600; } }
         public static int height { get { return 1000; } }
     }
 
@@ -100,18 +98,11 @@ namespace UnityEngine
 
     public static class PlayerPrefs
     {
-        internal static readonly Dictionary<string, object> values = new Dictionary<string, object>();
+        internal static readonly Dictionary<string, int> values = new Dictionary<string, int>();
 
-        public static bool HasKey(string key) { return values.ContainsKey(key); }
-        public static void DeleteKey(string key) { values.Remove(key); }
         public static void DeleteAll() { values.Clear(); }
-        public static void Save() { }
         public static void SetInt(string key, int value) { values[key] = value; }
-        public static void SetFloat(string key, float value) { values[key] = value; }
-        public static void SetString(string key, string value) { values[key] = value; }
-        public static int GetInt(string key, int defaultValue = 0) { return values.ContainsKey(key) ? (int)values[key] : defaultValue; }
-        public static float GetFloat(string key, float defaultValue = 0f) { return values.ContainsKey(key) ? (float)values[key] : defaultValue; }
-        public static string GetString(string key, string defaultValue = "") { return values.ContainsKey(key) ? (string)values[key] : defaultValue; }
+        public static int GetInt(string key, int defaultValue = 0) { return values.ContainsKey(key) ? values[key] : defaultValue; }
     }
 
     public static class Resources
@@ -132,11 +123,6 @@ namespace UnityEngine
         public static void Log(object message)
         {
             Console.WriteLine(message);
-        }
-
-        public static void LogWarning(object message)
-        {
-            Console.WriteLine("Warning: " + message);
         }
 
         public static void LogError(object message)
