@@ -80,13 +80,4 @@ public class LevelSelectUI : MenuStage
         base.back();
         nextStage(true, false);
     }
-
-    public override void onFinish()
-    {
-        base.onFinish();
-        if (_transition.IsPlayed)
-        {
-            gameObject.SetActive(false);
-        }
-    }
 }

@@ -102,13 +102,17 @@ public class MenuStage : MonoBehaviour
     }
 
     /// <summary>
-    /// Arriving on screen (not played) activates the stage.
+    /// Arriving on screen (not played) activates the stage; having left, it turns inactive.
     /// </summary>
     public virtual void onFinish()
     {
         if (!_transition.IsPlayed)
         {
             activate();
+        }
+        else
+        {
+            gameObject.SetActive(false);
         }
     }
 }

@@ -47,13 +47,4 @@ public class QuitUI : MenuStage
         nextStage(false, true);
         HomeUI.Instance.previousStage(true, false);
     }
-
-    public override void onFinish()
-    {
-        base.onFinish();
-        if (_transition.IsPlayed)
-        {
-            gameObject.SetActive(false);
-        }
-    }
 }

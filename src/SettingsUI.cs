@@ -50,13 +50,4 @@ public class SettingsUI : MenuStage
         hide();
         HomeUI.Instance.show();
     }
-
-    public override void onFinish()
-    {
-        base.onFinish();
-        if (_transition.IsPlayed)
-        {
-            gameObject.SetActive(false);
-        }
-    }
 }

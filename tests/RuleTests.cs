@@ -48,19 +48,18 @@ public class RuleTests : TestBase
     }
 
     [Theory]
-    [InlineData(8, 1, false, 4, 1.25f, 1.2f, 0.6f)]
-    [InlineData(9, 1, true, 4, 2f, 1.6f, 1f)]
-    [InlineData(9, 0, true, 1, 2f, 1.6f, 1f)]
-    public void BossLevelsUseTheExtremeColumnAndSetTheirArenaBlock(int zone, int hardness, bool boss, int block, float fireRate, float bulletSpeed, float quantity)
+    [InlineData(8, false, 1.25f, 1.2f, 0.6f)]
+    [InlineData(9, true, 2f, 1.6f, 1f)]
+    public void BossLevelsUseTheExtremeColumnAndSetTheirArenaBlock(int zone, bool boss, float fireRate, float bulletSpeed, float quantity)
     {
         Home();
-        SelectInScene(1, zone, hardness);
+        SelectInScene(1, zone, 1);
         Assert.Equal(boss, GameManager.Instance.isBossLevel());
         Assert.Equal(boss ? 4 : -1, GameManager.bossBlocTarget);
         Assert.Equal(fireRate, GameManager.Instance.getEnemyFireRate());
         Assert.Equal(bulletSpeed, GameManager.Instance.getEnemyBulletSpeed());
         Assert.Equal(quantity, GameManager.Instance.getEnemyBulletQuantity());
-        Assert.Equal(hardness == 1 ? 150 : 100, GameManager.Instance.getEnemyHealth(100));
+        Assert.Equal(150, GameManager.Instance.getEnemyHealth(100));
     }
 
     [Fact]

@@ -43,7 +43,6 @@ namespace UnityEngine
         public Color color { get { return this._color; } set { this._color = value; } }
     }
 
-    public class Collider : Component { }
     public class Collider2D : Behaviour { }
     public sealed class BoxCollider2D : Collider2D { }
 
