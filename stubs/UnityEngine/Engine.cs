@@ -72,27 +72,27 @@ namespace UnityEngine
         }
 
         /// <summary>Calls a message method by name; with an argument a one-parameter form is preferred.</summary>
-        internal static object Invoke(Component target, string name, object arg, bool withArg)
+        internal static void Invoke(Component target, string name, object arg)
         {
             MethodInfo[] found = Methods(target.GetType(), name);
             MethodInfo chosen = null;
             foreach (MethodInfo mi in found)
             {
                 ParameterInfo[] ps = mi.GetParameters();
-                if (withArg && ps.Length == 1 && ps[0].ParameterType.IsInstanceOfType(arg)) { chosen = mi; break; }
+                if (ps.Length == 1 && ps[0].ParameterType.IsInstanceOfType(arg)) { chosen = mi; break; }
                 if (ps.Length == 0 || (ps.Length == 1 && ps[0].IsOptional)) { chosen = chosen ?? mi; }
             }
-            if (chosen == null) { return null; }
-            object[] args = chosen.GetParameters().Length == 0 ? new object[0]
-                : new object[] { withArg && chosen.GetParameters()[0].ParameterType.IsInstanceOfType(arg) ? arg : chosen.GetParameters()[0].DefaultValue };
+            if (chosen == null) { return; }
+            ParameterInfo[] chosenParameters = chosen.GetParameters();
+            object[] args = chosenParameters.Length == 0 ? new object[0]
+                : new object[] { chosenParameters[0].ParameterType.IsInstanceOfType(arg) ? arg : chosenParameters[0].DefaultValue };
             try
             {
-                return chosen.Invoke(target, args);
+                chosen.Invoke(target, args);
             }
             catch (TargetInvocationException e)
             {
                 Debug.LogError(e.InnerException.ToString());
-                return null;
             }
         }
 
@@ -101,12 +101,12 @@ namespace UnityEngine
             if (!m._awake)
             {
                 m._awake = true;
-                Invoke(m, "Awake", null, false);
+                Invoke(m, "Awake", null);
             }
             if (!m._live && !m._destroyed && m._enabled && m._go.activeInHierarchy)
             {
                 m._live = true;
-                Invoke(m, "OnEnable", null, false);
+                Invoke(m, "OnEnable", null);
             }
         }
 
@@ -115,7 +115,7 @@ namespace UnityEngine
             if (m._live)
             {
                 m._live = false;
-                Invoke(m, "OnDisable", null, false);
+                Invoke(m, "OnDisable", null);
             }
         }
 
@@ -173,7 +173,7 @@ namespace UnityEngine
                 {
                     m.StopAllCoroutines();
                     Disable(m);
-                    if (m._awake) { Invoke(m, "OnDestroy", null, false); }
+                    if (m._awake) { Invoke(m, "OnDestroy", null); }
                 }
                 comp._go._components.Remove(comp);
                 comp._destroyed = true;
@@ -189,7 +189,7 @@ namespace UnityEngine
             foreach (Component c in go._components.ToArray())
             {
                 MonoBehaviour m = c as MonoBehaviour;
-                if (m != null && m._awake) { Invoke(m, "OnDestroy", null, false); }
+                if (m != null && m._awake) { Invoke(m, "OnDestroy", null); }
                 c._destroyed = true;
             }
             go._destroyed = true;
@@ -252,13 +252,7 @@ namespace UnityEngine
             {
                 Component made = (Component)map[old];
                 if (old is Behaviour) { ((Behaviour)made)._enabled = ((Behaviour)old)._enabled; }
-                for (Type t = old.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
-                {
-                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    {
-                        f.SetValue(made, Copy(f.GetValue(old), map));
-                    }
-                }
+                CopyFields(old, made, map);
             }
             building--;
             if (building == 0 && copy.activeInHierarchy) { WakeTree(copy); }
@@ -320,16 +314,22 @@ namespace UnityEngine
             {
                 object made = RuntimeHelpers.GetUninitializedObject(type);
                 map[value] = made;
-                for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
-                {
-                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    {
-                        f.SetValue(made, Copy(f.GetValue(value), map));
-                    }
-                }
+                CopyFields(value, made, map);
                 return made;
             }
             return value;
+        }
+
+        /// <summary>Copies the fields a type declares below the engine's own base classes.</summary>
+        private static void CopyFields(object from, object to, Dictionary<object, object> map)
+        {
+            for (Type t = from.GetType(); t != typeof(object) && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    f.SetValue(to, Copy(f.GetValue(from), map));
+                }
+            }
         }
 
         internal static void Frame(float dt)
@@ -345,7 +345,7 @@ namespace UnityEngine
                     if (m._live && !m._started)
                     {
                         m._started = true;
-                        Invoke(m, "Start", null, false);
+                        Invoke(m, "Start", null);
                     }
                 }
             } while (fresh.Count > 0);
@@ -378,7 +378,7 @@ namespace UnityEngine
         {
             foreach (MonoBehaviour m in LiveBehaviours())
             {
-                if (m._live && m._started) { Invoke(m, message, null, false); }
+                if (m._live && m._started) { Invoke(m, message, null); }
             }
         }
 

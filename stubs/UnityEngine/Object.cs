@@ -207,7 +207,7 @@ namespace UnityEngine
             if (!this.activeInHierarchy) { return; }
             foreach (Component c in this._components.ToArray())
             {
-                if (c is MonoBehaviour) { Engine.Invoke(c, methodName, value, true); }
+                if (c is MonoBehaviour) { Engine.Invoke(c, methodName, value); }
             }
         }
 
