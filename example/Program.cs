@@ -42,7 +42,9 @@ public static class Program
                 break;
             case "send":
                 if (target == null) { Console.WriteLine("no object " + words[1]); break; }
-                foreach (object result in Host.Send(target, words[2], words.Length > 3 ? string.Join(" ", words, 3, words.Length - 3) : null))
+                List<object> results = Host.Send(target, words[2], words.Length > 3 ? string.Join(" ", words, 3, words.Length - 3) : null);
+                if (results == null) { Console.WriteLine("cannot send " + string.Join(" ", words, 2, words.Length - 2)); break; }
+                foreach (object result in results)
                 {
                     if (result != null) { Console.WriteLine("returned " + result); }
                 }

@@ -6,7 +6,7 @@ using UnityEngine;
 
 public static class Scenes
 {
-    public static readonly string[] PlanetBlocks = { "Ice", "Desert", "Jungle", "Lava" };
+    public static readonly string[] PlanetBlocks = { "Jungle", "Desert", "Ice", "Lava" };
 
     public static void Register()
     {
@@ -182,7 +182,7 @@ public static class Scenes
         WorldSelectUI world = Stage<WorldSelectUI>("WorldSelect");
         Transform w = world.transform;
         GameObject planet = Obj("Planet", w);
-        planet.AddComponent<UITexture>();
+        planet.AddComponent<UITexture>().mainTexture = (Texture2D)Resources.Load("Textures/Planets/Level_01");
         planet.AddComponent<BoxCollider2D>();
         planet.AddComponent<TweenPosition>().from = new Vector3(400f, 0f, 0f);
         planet.AddComponent<TransitionWidget>();

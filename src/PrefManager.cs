@@ -41,8 +41,8 @@ public static class PrefManager
 
     public static int getZoneStars(int planet, int zone, int hardness)
     {
-        // A new player starts with planet 1, zone 0 on Easy unlocked.
-        int locked = (planet == 1 && zone == 0 && hardness == 0) ? 0 : -1;
+        // A new player starts with planet 1, zone 0 unlocked at every hardness.
+        int locked = (planet == 1 && zone == 0) ? 0 : -1;
         return PlayerPrefs.GetInt(zoneKey("stars", planet, zone, hardness), locked);
     }
 

@@ -204,7 +204,7 @@ public class GameTests : TestBase
     }
 
     [Theory]
-    [InlineData(1, 2, false)]
+    [InlineData(0, 1, false)]
     [InlineData(3, 3, true)]
     public void ContinueAfterTheLastBossGoesToTheNextHardnessOrHome(int hardness, int nextHardness, bool home)
     {
@@ -224,6 +224,16 @@ public class GameTests : TestBase
         Assert.Equal(!home, WorldSelectUI.Instance.activated);
         Assert.Equal(nextHardness, GameManager.selectedHardness);
         Assert.Equal(4, GameManager.selectedPlanet);
+        if (!home)
+        {
+            for (int p = 4; p > 1; p--) { Click("Button_Left"); Wait(2.5f); }
+            Click("Button_Select");
+            Wait(1f);
+            Assert.True(Click("Zone_01"));
+            Wait(1f);
+            Assert.Equal("Game", Application.loadedLevelName);
+            Assert.Equal(new int[] { 1, 0, 1 }, new int[] { GameManager.selectedPlanet, GameManager.selectedZone, GameManager.selectedHardness });
+        }
         NoErrors();
     }
 
@@ -319,10 +329,6 @@ public class GameTests : TestBase
         Host.Step();
         Assert.Same(fonts, FontManager.Instance);
         Assert.Null(Find("FontManager(Clone)"));
-        TupleOld<int, string> pair = TupleOld.New(3, "three");
-        pair.First = 4;
-        Assert.Equal(4, pair.First);
-        Assert.Equal("three", pair.Second);
         NoErrors();
     }
 }

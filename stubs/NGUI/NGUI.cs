@@ -14,8 +14,6 @@ public class UIWidget : MonoBehaviour
         set { this._color.a = value; }
     }
 
-    public virtual int width { get { return 100; } }
-
     public void SetDirty() { }
 }
 
@@ -28,7 +26,7 @@ public class UILabel : UIWidget
     public Font trueTypeFont { get; set; }
 
     /// <summary>The printed width: half a font size per character.</summary>
-    public override int width { get { return this._text.Length * this.fontSize / 2; } }
+    public int width { get { return this._text.Length * this.fontSize / 2; } }
 }
 
 public class UITexture : UIWidget
@@ -69,13 +67,6 @@ public abstract class UITweener : MonoBehaviour
         this._direction = direction;
         this._wait = this.delay;
         this.enabled = true;
-    }
-
-    public void ResetToBeginning()
-    {
-        this._direction = 0;
-        this._factor = 0f;
-        this.Sample(0f, false);
     }
 
     private void Update()

@@ -1,6 +1,5 @@
 // Stand-in for the Unity Ads result type and the native Android plugin's managed side (the callback base
 // class and Google Play Games services): sign-in succeeds at once; nothing leaves the machine.
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace UnityEngine.Advertisements
@@ -66,14 +65,10 @@ namespace AndroidPlugin
 
         public static class AppState
         {
-            /// <summary>The saved game kept on the service, per state key.</summary>
-            public static readonly Dictionary<int, byte[]> saved = new Dictionary<int, byte[]>();
-
+            /// <summary>No saved game is ever kept on the service: every load answers with empty data.</summary>
             public static void load(int stateKey)
             {
-                byte[] data;
-                if (!saved.TryGetValue(stateKey, out data)) { data = new byte[0]; }
-                if (EventHandler.current) { EventHandler.current.GameServices_onStateLoaded(0, stateKey, data); }
+                if (EventHandler.current) { EventHandler.current.GameServices_onStateLoaded(0, stateKey, new byte[0]); }
             }
         }
     }

@@ -6,7 +6,7 @@ using UnityEngine;
 public class InAppRef
 {
     public InAppProp prop = new InAppProp();
-    public bool paid;
+    public bool paid { get; private set; }
 
     public void BuyFeature(string feature)
     {

@@ -54,17 +54,10 @@ namespace UnityEngine
         public float volume { get { return this._volume; } set { this._volume = value; } }
         public float pitch { get { return this._pitch; } set { this._pitch = value; } }
         public bool loop { get; set; }
-        public bool isPlaying { get; private set; }
 
-        public void Play()
-        {
-            this.isPlaying = true;
-        }
+        public void Play() { }
 
-        public void Stop()
-        {
-            this.isPlaying = false;
-        }
+        public void Stop() { }
     }
 
     public class Font : Object { }

@@ -117,11 +117,13 @@ namespace StandIn
         }
 
         /// <summary>The native side's UnitySendMessage: the words of arg are read as the method's parameters
-        /// (the last one takes the rest); what each receiver returns is handed back.</summary>
+        /// (the last one takes the rest); what each receiver returns is handed back. A native message carries
+        /// only strings, numbers, enum names and bytes: for any other parameter, or a word that does not
+        /// parse, nothing is called and null is returned.</summary>
         public static List<object> Send(GameObject target, string method, string arg)
         {
             string[] words = string.IsNullOrEmpty(arg) ? new string[0] : arg.Split(' ');
-            List<object> results = new List<object>();
+            List<Func<object>> calls = new List<Func<object>>();
             foreach (Component c in target.GetComponents<MonoBehaviour>())
             {
                 MethodInfo chosen = null;
@@ -136,11 +138,16 @@ namespace StandIn
                 for (int i = 0; i < ps.Length; i++)
                 {
                     string word = i >= words.Length ? null : (i == ps.Length - 1 ? string.Join(" ", words, i, words.Length - i) : words[i]);
-                    args[i] = Parse(ps[i].ParameterType, word);
+                    if (!Parse(ps[i].ParameterType, word, out args[i])) { return null; }
                 }
+                calls.Add(delegate { return chosen.Invoke(c, args); });
+            }
+            List<object> results = new List<object>();
+            foreach (Func<object> call in calls)
+            {
                 try
                 {
-                    results.Add(chosen.Invoke(c, args));
+                    results.Add(call());
                 }
                 catch (TargetInvocationException e)
                 {
@@ -150,13 +157,38 @@ namespace StandIn
             return results;
         }
 
-        private static object Parse(Type type, string arg)
+        private static bool Parse(Type type, string arg, out object value)
         {
-            if (arg == null) { return type.IsValueType ? Activator.CreateInstance(type) : null; }
-            if (type == typeof(string)) { return arg; }
-            if (type == typeof(byte[])) { return System.Text.Encoding.UTF8.GetBytes(arg); }
-            if (type.IsEnum) { return Enum.Parse(type, arg, true); }
-            return Convert.ChangeType(arg, type, System.Globalization.CultureInfo.InvariantCulture);
+            value = null;
+            bool number = !type.IsEnum && Type.GetTypeCode(type) >= TypeCode.SByte && Type.GetTypeCode(type) <= TypeCode.Decimal;
+            if (!number && !type.IsEnum && type != typeof(string) && type != typeof(byte[])) { return false; }
+            if (arg == null) { value = type.IsValueType ? Activator.CreateInstance(type) : null; return true; }
+            if (type == typeof(string)) { value = arg; }
+            if (type == typeof(byte[])) { value = System.Text.Encoding.UTF8.GetBytes(arg); }
+            if (type.IsEnum)
+            {
+                foreach (string name in Enum.GetNames(type))
+                {
+                    if (string.Equals(name, arg, StringComparison.OrdinalIgnoreCase)) { value = Enum.Parse(type, name); }
+                }
+                return value != null;
+            }
+            if (number)
+            {
+                try
+                {
+                    value = Convert.ChangeType(arg, type, System.Globalization.CultureInfo.InvariantCulture);
+                }
+                catch (FormatException)
+                {
+                    return false;
+                }
+                catch (OverflowException)
+                {
+                    return false;
+                }
+            }
+            return true;
         }
     }
 }

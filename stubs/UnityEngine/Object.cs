@@ -117,8 +117,6 @@ namespace UnityEngine
         internal bool _keep;
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -244,7 +242,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>() { return this._go.GetComponentInChildren<T>(false); }
         public T GetComponentInChildren<T>(bool includeInactive) { return this._go.GetComponentInChildren<T>(includeInactive); }
         public bool CompareTag(string tag) { return this._go.CompareTag(tag); }
-        public void SendMessage(string methodName, object value = null) { this._go.SendMessage(methodName, value); }
         public void SendMessageUpwards(string methodName, object value = null) { this._go.SendMessageUpwards(methodName, value); }
     }
 

@@ -1,5 +1,6 @@
-// Stand-in for the Unity engine's runtime services: time, input, screen, application, player prefs,
-// resources (read from the Resources folder shipped beside the program) and the debug log.
+// Stand-in for the Unity engine's runtime services: time, input, screen, application, player prefs (kept
+// in a file beside the program), resources (read from the Resources folder shipped beside the program)
+// and the debug log.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -39,7 +40,7 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode { None = 0, Escape = 27 }
+    public enum KeyCode { Escape = 27 }
 
     public static class Input
     {
@@ -96,13 +97,40 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>Kept between runs in PlayerPrefs.txt beside the program, one key=value a line: read at first
+    /// use, written at every change.</summary>
     public static class PlayerPrefs
     {
-        internal static readonly Dictionary<string, int> values = new Dictionary<string, int>();
+        private static readonly string file = Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.txt");
+        private static Dictionary<string, int> values;
 
-        public static void DeleteAll() { values.Clear(); }
-        public static void SetInt(string key, int value) { values[key] = value; }
-        public static int GetInt(string key, int defaultValue = 0) { return values.ContainsKey(key) ? values[key] : defaultValue; }
+        private static Dictionary<string, int> Values
+        {
+            get
+            {
+                if (values == null)
+                {
+                    values = new Dictionary<string, int>();
+                    foreach (string line in File.Exists(file) ? File.ReadAllLines(file) : new string[0])
+                    {
+                        int at = line.LastIndexOf('=');
+                        values[line.Substring(0, at)] = int.Parse(line.Substring(at + 1));
+                    }
+                }
+                return values;
+            }
+        }
+
+        private static void Save()
+        {
+            List<string> lines = new List<string>();
+            foreach (KeyValuePair<string, int> pair in Values) { lines.Add(pair.Key + "=" + pair.Value); }
+            File.WriteAllLines(file, lines);
+        }
+
+        public static void DeleteAll() { values = new Dictionary<string, int>(); Save(); }
+        public static void SetInt(string key, int value) { Values[key] = value; Save(); }
+        public static int GetInt(string key, int defaultValue = 0) { return Values.ContainsKey(key) ? Values[key] : defaultValue; }
     }
 
     public static class Resources
