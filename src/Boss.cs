@@ -288,6 +288,11 @@ public class Boss : MonoBehaviour, IColoredElement
 	/// </summary>
 	private void RegisterDamage(float p_damage)
 	{
+		// A boss at zero has already exploded; later hits, even in the same frame, change nothing.
+		if (HpPool == 0)
+		{
+			return;
+		}
 		float   realdamage = p_damage * ShipSelector.Instance.powerMultiply;
 
 		HpPool = Mathf.Max(0, HpPool -  realdamage);

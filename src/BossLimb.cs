@@ -32,11 +32,16 @@ public class BossLimb : MonoBehaviour, IColoredElement
 	}
 
 	/// <summary>
-	/// Every disable notifies the boss, so Init must have set Boss before any disable, or this
-	/// throws.
+	/// Every disable of the object notifies the boss, so Init must have set Boss before any disable,
+	/// or this throws. A limb only held back by CheckOthersWeapons (the component disabled) is not
+	/// lost.
 	/// </summary>
 	private void	OnDisable()
 	{
+		if (!this.enabled)
+		{
+			return;
+		}
 		if (this.isBodyPart == true)
 		{
 			Destroy(this.gameObject);
@@ -176,6 +181,11 @@ public class BossLimb : MonoBehaviour, IColoredElement
 
 	private void RegisterDamage(float p_damage)
 	{
+		// A limb at zero has already exploded; later hits, even in the same frame, change nothing.
+		if (Hp == 0)
+		{
+			return;
+		}
 		Hp = Mathf.Max(0, Hp -  p_damage);
 		if (Hp == 0)
 		{

@@ -16,8 +16,8 @@ public class GoodjobStars : MonoBehaviour {
 
 
     /// <summary>
-    /// Setting the value refreshes the stars. Star i is lit when i is below
-    /// GameManager.Instance.collectedStars, so 2 collected lights indices 0 and 1.
+    /// Setting the value refreshes the stars. Star i is lit when i is below the value, so 2 lights
+    /// indices 0 and 1.
     /// </summary>
     public int value
     {
@@ -27,7 +27,7 @@ public class GoodjobStars : MonoBehaviour {
             _value = value;
             for (int i = 0; i < stars.Length; i++)
             {
-                stars[i].setActive(i < GameManager.Instance.collectedStars);
+                stars[i].setActive(i < _value);
             }
         }
         get

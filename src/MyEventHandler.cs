@@ -72,8 +72,10 @@ public class MyEventHandler : AndroidPlugin.EventHandler {
 	public override void GameServices_onSignInSucceeded(){
 		// The loaded data reaches CloudManager through GameServices_onStateLoaded.
 		AndroidPlugin.GameServices.AppState.load(0);
-        HomeUI.Instance.refreshSocial();
-        HomeUI.Instance.socialPopup.refresh();
+        if ( Application.loadedLevelName == "Home" ) {
+            HomeUI.Instance.refreshSocial();
+            HomeUI.Instance.socialPopup.refresh();
+        }
 	}
 	public override void GameServices_onSignInCanceled(){
         // HomeUI is refreshed here only when the Home scene is loaded.

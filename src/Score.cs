@@ -139,7 +139,7 @@ public class Score : MonoBehaviour
 
 	private void refreshScore()
 	{
-		InGameUIEventHandler.Instance.ScoreLabel.text = ((int)(this.__total_score + this.CurrentChainPoints * this.CurrentChainMultiplier)).ToString("D10");
+		InGameUIEventHandler.Instance.ScoreLabel.text = ((int)(this.__total_score + this.CurrentChainPoints * (1f + this.CurrentChainMultiplier))).ToString("D10");
 	}
 
 	private void refreshMultiply()

@@ -54,7 +54,7 @@ public class TimeHelper : MonoBehaviour
 		// Beat-based delta: at 120 bpm the factor is 2, so a 0.016 s frame advances 0.032 beats.
 		this.MusicDeltaTime = Time.deltaTime * (MusicSource.Instance.Bpm / 60f);
 		// Real time ignores timeScale, so timers flagged IgnoreTimescale keep running while slowed
-		// or paused. The first frame measures from zero, or from the reset value after ResetTime.
+		// or paused. The first frame measures from zero, and the one after ResetTime from the reset.
 		this.RealDeltaTime = (Time.realtimeSinceStartup - _last_real_time_since_startup);
 		this.RealMusicDeltaTime = this.RealDeltaTime * (MusicSource.Instance.Bpm / 60f);
 		this._last_real_time_since_startup = Time.realtimeSinceStartup;
@@ -192,7 +192,7 @@ public class TimeHelper : MonoBehaviour
 	/// </summary>
 	public	void	ResetTime()
 	{
-		_last_real_time_since_startup = 0;
+		_last_real_time_since_startup = Time.realtimeSinceStartup;
 		_lst_timers.Clear();
 		_lst_timers_to_add.Clear();
 		_lst_timers_to_remove.Clear();

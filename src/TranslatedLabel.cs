@@ -53,6 +53,8 @@ public class TranslatedLabel : MonoBehaviour {
                                                                     SystemLanguage.Korean};
 
     private void Awake() {
+        // setLabel may have run this already; a second pass would shrink the base size again.
+        if (_inited) { return; }
         _label = GetComponent<UILabel>();
 		if(_label==null){ return; }
         // The base size is read before any change, so every later setLabel starts again from it.

@@ -261,8 +261,6 @@ public class WorldSelectUI : MenuStage {
 
     private bool _inDeadZone = true;
 
-    private bool _planetInited;
-
     private TransitionWidget _menuTransition;
 
     private bool _mouseDown;
@@ -337,6 +335,8 @@ public class WorldSelectUI : MenuStage {
                     }
                 }
             }
+            // Reloaded so the selection and the lock checks below see what was just unlocked.
+            if ( changed ) { PrefManager.refreshPlanetsData(); }
             // Opens on the highest unlocked planet, replacing any earlier selection.
             for ( int i = 4; i>0; i-- ) { 
                 if ( PrefManager.isPlanetUnlocked(i) ) { 
@@ -344,17 +344,13 @@ public class WorldSelectUI : MenuStage {
                     break;
                 }
             }
-            // Reloaded so the lock checks below see what was just unlocked.
-            if ( changed ) { PrefManager.refreshPlanetsData(); }
         }
         // Falls back to 1 when no planet is unlocked.
         if ( GameManager.selectedPlanet <= 0 ) { GameManager.selectedPlanet = 1; }
-        // The dots and sprite are set only on the first open; after that, swipes move them.
-        if ( !_planetInited ) {
-            selection.setPlanet(GameManager.selectedPlanet);
-            planets.setPlanet(GameManager.selectedPlanet);
-            _planetInited = true;
-        }
+        // The dots and sprite are set on each open, as the selection above may differ from the
+        // planet last browsed; while open, swipes move them.
+        selection.setPlanet(GameManager.selectedPlanet);
+        planets.setPlanet(GameManager.selectedPlanet);
 
         labels.refreshLabels();
         labels.setToEnd();

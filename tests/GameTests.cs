@@ -52,7 +52,7 @@ public class GameTests : TestBase
         Send("Score", "PushScoringEvent", "200");
         Assert.Equal("x1.2", Text("Multiply_Label"));
         Send("Score", "PushGrazingEvent", null);
-        Assert.Equal("0000000105", Text("Score_Label"));
+        Assert.Equal("0000000605", Text("Score_Label"));
         Wait(2.5f);
         Assert.Equal(605, Score.Instance.score);
         Assert.Equal("x1", Text("Multiply_Label"));
@@ -94,6 +94,8 @@ public class GameTests : TestBase
         Assert.Null(Find("Boss_01(Clone)"));
         Assert.Empty(GameObject.FindGameObjectsWithTag("EnemyBullet"));
         Assert.Equal(1, PlayerPrefs.GetInt("bosses_destroyed"));
+        boss.GetComponent<BossHitbox>().RegisterHit(50f);
+        Assert.Equal(1, PlayerPrefs.GetInt("bosses_destroyed"));
         Wait(6f);
         Assert.Equal("Congratulations!", Text("Title"));
         NoErrors();
@@ -113,6 +115,9 @@ public class GameTests : TestBase
         Scenes.Hit(gun, "150");
         Assert.False(gun.activeSelf);
         Assert.Equal(800f, boss.HpPool);
+        ClearLog();
+        gun.GetComponent<BossLimbHitbox>().RegisterHit(150f);
+        Assert.DoesNotContain("sfx_ingame_explosion_boss", Log);
         NoErrors();
     }
 
@@ -127,13 +132,17 @@ public class GameTests : TestBase
         Assert.Equal(150f, Limb("Boss_01_Cannon_L").Hp);
         Wait(23f);
         Assert.Equal("Rage", boss.CurrentPhase.Name);
+        int lost = 0;
+        boss.onLostPart += delegate { lost++; };
         Wait(2f);
         Assert.Equal("Last", boss.CurrentPhase.Name);
         Assert.NotNull(Find("Pattern_Spread(Clone)"));
         Assert.NotNull(Find("Pattern_Aimed(Clone)"));
         Assert.False(Limb("Boss_01_Tail").enabled);
+        Assert.Equal(0, lost);
         Scenes.Hit(Find("Boss_01_Cannon_L(Clone)"), "150");
         Assert.True(Limb("Boss_01_Tail").enabled);
+        Assert.Equal(1, lost);
         NoErrors();
     }
 

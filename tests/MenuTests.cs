@@ -217,14 +217,10 @@ public class MenuTests : TestBase
         Wait(1f);
         Assert.Equal(0, PrefManager.getZoneStars(2, 0, 0));
         Assert.Equal(0, PrefManager.getZoneStars(2, 0, 1));
-        Assert.Equal(1, GameManager.selectedPlanet);
-        Assert.Equal("Verdant", Text("Planet_Name"));
-        Assert.Equal("- 2.5% completed -", Text("Planet_Completion"));
+        Assert.Equal(2, GameManager.selectedPlanet);
+        Assert.Equal("Dune", Text("Planet_Name"));
         Assert.True(WorldSelectUI.Instance.activated);
         Assert.True(PluginScript.Instance.pubShown[0]);
-        Click("Button_Right");
-        Wait(2.5f);
-        Assert.Equal("Dune", Text("Planet_Name"));
         Assert.True(Clickable("Button_Select"));
         Host.Drag(new Vector3(400f, 500f, 0f), new Vector3(200f, 500f, 0f));
         Wait(2.5f);
@@ -248,6 +244,10 @@ public class MenuTests : TestBase
         Wait(1f);
         Assert.False(LevelSelectUI.Instance.gameObject.activeSelf);
         Assert.True(WorldSelectUI.Instance.activated);
+        Click("Button_Left");
+        Wait(2.5f);
+        Assert.Equal("Verdant", Text("Planet_Name"));
+        Assert.Equal("- 2.5% completed -", Text("Planet_Completion"));
         Click("Button_WorldBack");
         Wait(1f);
         Assert.True(HomeUI.Instance.activated);
@@ -314,6 +314,7 @@ public class MenuTests : TestBase
         Assert.Contains("video reload 0", Log);
         Play(1, 0, 0);
         Send("PluginEvents", "GameServices_onSignInCanceled", null);
+        Send("PluginEvents", "GameServices_onSignInSucceeded", null);
         NoErrors();
     }
 
