@@ -238,16 +238,16 @@ public class GameManager : MonoBehaviour
 		}
 		// Zero or more stars means the zone is already unlocked, so existing stars are never
 		// overwritten; unlocking writes 0.
-		if(PrefManager.getZoneStars(nextWorld, nextZone, (int)selectedHardness) >= 0)
+		if(PrefManager.getZoneStars(nextWorld, nextZone, selectedHardness) >= 0)
 			return;
 		
-		PrefManager.setZoneStars(0, nextWorld, nextZone, (int)selectedHardness);
+		PrefManager.setZoneStars(0, nextWorld, nextZone, selectedHardness);
 
 		// A new world also unlocks zone 0 at the next difficulty up and every lower one, stopping
 		// at the first already unlocked. From Medium the loop tries Hard, then Easy.
 		if (nextZone == 0)
 		{
-			int nextHard = Mathf.Clamp((int)(selectedHardness + 1), (int)DIFFICULTY.EASY, (int)DIFFICULTY.EXTREME);
+			int nextHard = Mathf.Clamp(selectedHardness + 1, (int)DIFFICULTY.EASY, (int)DIFFICULTY.EXTREME);
 			for (int i = nextHard; i >= (int)DIFFICULTY.EASY; i--)
 			{
 				if (i == selectedHardness)

@@ -89,7 +89,7 @@ public class HomeUI : MenuStage
             buttonMoreGames.gameObject.SetActive(false);
             aotd.gameObject.SetActive(false);
             buttonAOTD.gameObject.SetActive(false);
-            buttonSocial.gameObject.gameObject.SetActive(false);
+            buttonSocial.gameObject.SetActive(false);
             buttonSocial.icon.gameObject.SetActive(false);
             buttonPromoSquadron.gameObject.SetActive(false);
             buttonPromoSquadron2.gameObject.SetActive(false);

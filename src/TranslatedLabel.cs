@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Sets a UILabel from a translation key: languages in DIRTY_LANGS get the system font, languages

@@ -19,7 +19,6 @@ public static class TupleOld
 {
 	public static TupleOld<T1, T2> New<T1, T2>(T1 first, T2 second)
 	{
-		var tuple = new TupleOld<T1, T2>(first, second);
-		return tuple;
+		return new TupleOld<T1, T2>(first, second);
 	}
 }
