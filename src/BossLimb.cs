@@ -13,7 +13,7 @@ public class BossLimb : MonoBehaviour, IColoredElement
     [ReflectionGUIField] public List<BossPattern> Patterns;
 
 	private float _base_hp;
-    private BallBagRandom _core_patterns_random;
+    private BallBagRandom _patterns_random;
 	private float _time_since_last_pattern;
 	private SpriteRenderer _sprite_renderer;
 	private Blink	_blink;
@@ -78,7 +78,7 @@ public class BossLimb : MonoBehaviour, IColoredElement
                 }
             }
 
-            _core_patterns_random = new BallBagRandom(weights.ToArray(), 3);
+            _patterns_random = new BallBagRandom(weights.ToArray(), 3);
         }
         _time_since_last_pattern = float.PositiveInfinity;
 
@@ -146,9 +146,9 @@ public class BossLimb : MonoBehaviour, IColoredElement
 
 	private Drifter	SelectPattern()
 	{
-        if (_core_patterns_random == null)
+        if (_patterns_random == null)
             return null;
-        return (Patterns[_core_patterns_random.PickValue()].Pattern);
+        return (Patterns[_patterns_random.PickValue()].Pattern);
     }
 
 

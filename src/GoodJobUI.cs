@@ -55,7 +55,7 @@ public class GoodJobUI : MonoBehaviour
     private TransitionWidget _bgTransition;
     #endregion
         
-    #region ...
+    #region INSTANCE
 
     private static GoodJobUI _instance = null;
     public static GoodJobUI Instance { get { return _instance; } }

@@ -11,7 +11,7 @@ public class InAppManager : MonoBehaviour
             return _instance;
         }
     }
-    #region Memebers External
+    #region Members External
     public InAppRef removeAds;
     #endregion
 

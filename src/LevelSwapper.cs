@@ -27,16 +27,16 @@ public class LevelSwapper : MonoBehaviour
         this.dictionarySwap = new Dictionary<string, string>();
 		for (int i = 0; i < this.listSwap.Length; i++)
 		{
-			string text = this.listSwap[i].oldPattern.name;
-			string text2 = this.listSwap[i].newPattern.name;
-			if (this.dictionarySwap.ContainsKey(text))
+			string oldName = this.listSwap[i].oldPattern.name;
+			string newName = this.listSwap[i].newPattern.name;
+			if (this.dictionarySwap.ContainsKey(oldName))
 			{
-				Debug.LogError("PATTERN ALREADY ADDED" + text);
+				Debug.LogError("PATTERN ALREADY ADDED" + oldName);
 			}
 			else
 			{
                 Debug.Log("ADD PATTERN");
-                this.dictionarySwap.Add(text, text2);
+                this.dictionarySwap.Add(oldName, newName);
 			}
 		}
 	}

@@ -101,36 +101,36 @@ public class Scrolling : MonoBehaviour
 			this.Blocks[m].OffsetPosition(this._current_speed * Time.deltaTime);
 		}
 
-		bool n;
+		bool removed;
 		// The scan restarts after each removal because RemoveAt shifts the indices. Dispose hands
 		// the block back to the pool.
 		do
 		{
-			n = false;
+			removed = false;
 			for (int i = 0; i < this.Blocks.Count; i++)
 			{
 				if (this.IsPastSide(this.Blocks[i], 8) || this.IsPastSide(this.Blocks[i], 2))
 				{
 					this.Blocks[i].PooledGameobject.Dispose();
 					this.Blocks.RemoveAt(i);
-					n = true;
+					removed = true;
 					break;
 				}
 			}
-        } while (n);
+        } while (removed);
 
 		// A block is spawned only when no block straddles the entry edge: the bottom when Speed.y
 		// >= 0, otherwise the top.
-		bool flag = true;
+		bool spawnBlock = true;
 		for (int j = 0; j < this.Blocks.Count; j++)
 		{
 			if (this.IsOverlappingSide(this.Blocks[j], (this.Speed.y >= 0f) ? 2 : 8))
 			{
-				flag = false;
+				spawnBlock = false;
 				break;
 			}
 		}
-		if (flag)
+		if (spawnBlock)
 		{
 			ScrollingBlock scrollingBlock = null;
 

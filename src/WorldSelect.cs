@@ -313,9 +313,9 @@ public class WorldSelectUI : MenuStage {
                 index=0;
                 higherZone = 0;
                 for ( int i = 1; i<5; i++ ) {
-                    int tempDat = PrefManager.getHigherZone(i,hardness);
-                    if ( higherZone < tempDat && index < i ) {
-                        higherZone = tempDat;
+                    int planetHigherZone = PrefManager.getHigherZone(i,hardness);
+                    if ( higherZone < planetHigherZone && index < i ) {
+                        higherZone = planetHigherZone;
                         if( higherZone>=9 ){ 
                             index++;
                             bool planetUnlocked=PrefManager.isPlanetUnlocked(index+1);
