@@ -306,9 +306,9 @@ public class GoodJobUI : MonoBehaviour
                 // Planet 4, zone 9 ends the run at this hardness. Below hardness 3, this loads the
                 // level scene, where HomeUI.setToEndOut moves on to the next hardness. At hardness
                 // 3, the last HARDNESS entry, it goes home.
-                if (GameManager.selectedPlanet == 4 && GameManager.selectedZone == 9)
+                if (GameManager.selectedPlanet == GameManager.MAX_WORLD && GameManager.selectedZone == 9)
                 {
-                    if (GameManager.selectedHardness < 3)
+                    if (GameManager.selectedHardness < (int)GameManager.DIFFICULTY.EXTREME)
                     {
                         returnToSelection();
                     }

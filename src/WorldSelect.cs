@@ -197,7 +197,7 @@ public class SelectBar : MonoBehaviour {
 
     private void Awake() {
         _instance = this;
-        for ( int i = 0; i<4; i++ ) {
+        for ( int i = 0; i<GameManager.MAX_WORLD; i++ ) {
             GameObject point = (GameObject)Instantiate(planetPoint);
             // Centers the dots: with pointDistance 20, x is -30, -10, 10 and 30.
             float x = (i-1.5f) * pointDistance;
@@ -214,7 +214,7 @@ public class SelectBar : MonoBehaviour {
     }
 
     public void setPlanet( int id ) {
-        for ( int i = 0; i<4; i ++ ) {
+        for ( int i = 0; i<GameManager.MAX_WORLD; i ++ ) {
             // id is 1-based and the dots are 0-based.
             if ( i == id - 1 ) {
                 _transitions[i].ResetToBeginning();
@@ -338,7 +338,7 @@ public class WorldSelectUI : MenuStage {
             // Reloaded so the selection and the lock checks below see what was just unlocked.
             if ( changed ) { PrefManager.refreshPlanetsData(); }
             // Opens on the highest unlocked planet, replacing any earlier selection.
-            for ( int i = 4; i>0; i-- ) { 
+            for ( int i = GameManager.MAX_WORLD; i>0; i-- ) { 
                 if ( PrefManager.isPlanetUnlocked(i) ) { 
                     GameManager.selectedPlanet = i;
                     break;
@@ -367,7 +367,7 @@ public class WorldSelectUI : MenuStage {
             buttonRight.setToEnd();
         }
 
-        if ( GameManager.selectedPlanet == 4 ) {
+        if ( GameManager.selectedPlanet == GameManager.MAX_WORLD ) {
             buttonLeft.setToEnd();
             buttonRight.setToStart();
         }
@@ -422,7 +422,7 @@ public class WorldSelectUI : MenuStage {
                         }
                         break;
                     case -1:
-                        if ( GameManager.selectedPlanet < 4 ) {
+                        if ( GameManager.selectedPlanet < GameManager.MAX_WORLD ) {
                             nextPlanet();
                         }
                         break;
@@ -452,7 +452,7 @@ public class WorldSelectUI : MenuStage {
         if ( GameManager.selectedPlanet > 1 ) {
             buttonLeft.show();
         }
-        if ( GameManager.selectedPlanet < 4 ) {
+        if ( GameManager.selectedPlanet < GameManager.MAX_WORLD ) {
             buttonRight.show();
         }
     }
@@ -463,7 +463,7 @@ public class WorldSelectUI : MenuStage {
         if ( GameManager.selectedPlanet > 1 ) {
             buttonLeft.show();
         }
-        if ( GameManager.selectedPlanet < 4 ) {
+        if ( GameManager.selectedPlanet < GameManager.MAX_WORLD ) {
             buttonRight.show();
         }
     }
@@ -476,7 +476,7 @@ public class WorldSelectUI : MenuStage {
     }
 
     private void nextPlanet() {
-        if ( GameManager.selectedPlanet >= 4 ) { return; }
+        if ( GameManager.selectedPlanet >= GameManager.MAX_WORLD ) { return; }
         // Input stays off until PlanetSprite finishes sliding in and calls activate.
         deactivate();
         if ( GameManager.selectedPlanet == 3 ) {
@@ -597,7 +597,7 @@ public class WorldSelectUI : MenuStage {
         if ( GameManager.selectedPlanet > 1 && dir > 0 ) {
             buttonLeft.show();
         }
-        if ( GameManager.selectedPlanet < 4 && dir < 0 ) {
+        if ( GameManager.selectedPlanet < GameManager.MAX_WORLD && dir < 0 ) {
             buttonRight.show();
         }
         if ( !PrefManager.isPlanetUnlocked(GameManager.selectedPlanet) ) {
